@@ -93,9 +93,8 @@ public class FillerBallSpawner : MonoBehaviour
 	}
 	void Update () 
 	{
-		// nr_ball reaches -1 only after the last ball is spawned while it is 0, so a level allows
-		// 21 spawns.
-		if(nr_ball < 0){
+		// Out of balls once the last one is dropped or lost, unless it met the target.
+		if(nr_ball <= 0 && !currentBall && Task > 0){
 		//we failed
 		GameOverText.SetActive(true);
 		Buttons.SetActive(true);

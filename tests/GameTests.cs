@@ -92,6 +92,11 @@ public class GameTests
 	public void LevelCompleteShowsNextLevelAndAClickRaisesTheLevel()
 	{
 		FillerBallSpawner f = NewGame(2);
+		for (int i = 0; i < 19; i++)
+		{
+			Level.Play(true, 80 + 15 * i, 400, 1);
+			Level.Play(false, 0, 0, 1);
+		}
 		Level.Play(true, 240, 400, 130);
 		Level.Play(false, 0, 0, 2);
 		string time = f.timeLeftText.text;
@@ -125,7 +130,7 @@ public class GameTests
 	{
 		FillerBallSpawner f = NewGame(3);
 		if (cause == "time") Level.Play(false, 0, 0, 3000);
-		for (int i = 0; cause == "balls" && i < 21; i++)
+		for (int i = 0; cause == "balls" && i < 20; i++)
 		{
 			Level.Play(true, 80 + 15 * i, 400, 1);
 			Level.Play(false, 0, 0, 1);
