@@ -32,6 +32,16 @@ public class GameTests
 		Level.Play(true, 240, 400, frames);
 	}
 
+	// Taps n balls side by side across the middle, each dropped at its smallest size.
+	static void DropSmallBalls(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			Level.Play(true, 80 + 15 * i, 400, 1);
+			Level.Play(false, 0, 0, 1);
+		}
+	}
+
 	[Fact]
 	public void LevelStartsWithFullHudAndHiddenButtons()
 	{
@@ -92,11 +102,7 @@ public class GameTests
 	public void LevelCompleteShowsNextLevelAndAClickRaisesTheLevel()
 	{
 		FillerBallSpawner f = NewGame(2);
-		for (int i = 0; i < 19; i++)
-		{
-			Level.Play(true, 80 + 15 * i, 400, 1);
-			Level.Play(false, 0, 0, 1);
-		}
+		DropSmallBalls(19);
 		Level.Play(true, 240, 400, 130);
 		Level.Play(false, 0, 0, 2);
 		string time = f.timeLeftText.text;
@@ -130,11 +136,7 @@ public class GameTests
 	{
 		FillerBallSpawner f = NewGame(3);
 		if (cause == "time") Level.Play(false, 0, 0, 3000);
-		for (int i = 0; cause == "balls" && i < 20; i++)
-		{
-			Level.Play(true, 80 + 15 * i, 400, 1);
-			Level.Play(false, 0, 0, 1);
-		}
+		if (cause == "balls") DropSmallBalls(20);
 		for (int i = 0; cause == "lives" && i < 3; i++)
 		{
 			HoldOnKiller(2);
