@@ -39,8 +39,8 @@ public class FillerBallSpawner : MonoBehaviour
 		showads = true;
 		ChartboostSDK.Chartboost.cacheInterstitial(ChartboostSDK.CBLocation.Default);
 		ballLeftText.text = "Balls: " + nr_ball;
-		timeLeftText.text = "Time: " + (int)Mathf.RoundToInt(timeleft);
-		livesLeftText.text = "Lives: " + (int) destroyOthers.livesLeft;
+		timeLeftText.text = "Time: " + Mathf.RoundToInt(timeleft);
+		livesLeftText.text = "Lives: " + destroyOthers.livesLeft;
 		// The label above still shows the static value left over from the previous scene load.
 		destroyOthers.livesLeft = 3;
 		RestartButton.SetActive(false);
@@ -72,7 +72,7 @@ public class FillerBallSpawner : MonoBehaviour
 		if (timeleft < 0) {
 			timeleft = 0;
 		}
-		timeLeftText.text = "Time: " + (int) Mathf.RoundToInt((float)timeleft);
+		timeLeftText.text = "Time: " + Mathf.RoundToInt(timeleft);
 
 		if (FillerBallSpawner.Task <= 0){
 			NextLevelButton.SetActive(true);
@@ -88,7 +88,7 @@ public class FillerBallSpawner : MonoBehaviour
 			// Kept at 3 every step, so lives lost after the target is met have no effect.
 			destroyOthers.livesLeft = 3;
 		}else{
-		livesLeftText.text = "Lives: " + (int) destroyOthers.livesLeft;
+		livesLeftText.text = "Lives: " + destroyOthers.livesLeft;
 		}
 	}
 	void Update () 
@@ -167,7 +167,7 @@ public class FillerBallSpawner : MonoBehaviour
 				// 0.25 / 3 ≈ 0.26.
 				Task -= 3.14 * r * r / 3.0;
 				// The same amount times 100, rounded, becomes score; r = 0.5 gives 26.
-				stats = (int)Mathf.RoundToInt(3.14f * r * r / 3.0f * 100);
+				stats = Mathf.RoundToInt(3.14f * r * r / 3.0f * 100);
 				totalScore += stats;
 			}
 			// Cleared even when no ball was dropped, so the next press spawns a fresh ball.
