@@ -47,11 +47,10 @@ public class FillerBallSpawner : MonoBehaviour
 		GameOverText.SetActive(false);
 		NextLevelButton.SetActive(false);
 		Buttons.SetActive(false);
-		GUIText l = timeLeftText;
 		int fontSize = Mathf.RoundToInt(Screen.width / 15f);
 		livesLeftText.fontSize  = fontSize ;
 		ballLeftText.fontSize =  fontSize;
-		l.fontSize = fontSize;
+		timeLeftText.fontSize = fontSize;
 
 		width 	= Mathf.Abs(GameObject.Find("leftEdge").transform.position.x - GameObject.Find("rightEdge").transform.position.x);
 		height 	= Mathf.Abs(GameObject.Find("topEdge").transform.position.y - GameObject.Find("botEdge").transform.position.y);
