@@ -29,7 +29,7 @@ public class FillerBallSpawner : MonoBehaviour
 	public static bool canSpawn = true;
 
 	public static GameObject currentBall;
-	private int stats;
+	private int ballScore;
 	private int totalScore;
 
 	private bool showads = true;
@@ -166,8 +166,8 @@ public class FillerBallSpawner : MonoBehaviour
 				// 0.25 / 3 ≈ 0.26.
 				Task -= 3.14 * r * r / 3.0;
 				// The same amount times 100, rounded, becomes score; r = 0.5 gives 26.
-				stats = Mathf.RoundToInt(3.14f * r * r / 3.0f * 100);
-				totalScore += stats;
+				ballScore = Mathf.RoundToInt(3.14f * r * r / 3.0f * 100);
+				totalScore += ballScore;
 			}
 			// Cleared even when no ball was dropped, so the next press spawns a fresh ball.
 			currentBall = null;
